@@ -65,7 +65,7 @@ namespace DevExpress.Web.ASPxRichEdit.Export {
         /// Clears the runs, then rebuilds paragraphs, sections and chunks from the client tables.
         /// Paragraph properties are applied in a second pass after the chunks exist.
         /// </summary>
-        static void ImportSectionsParagraphsAndChunks(DevExpress.XtraRichEdit.Model.DocumentModel documentModel, DevExpress.XtraRichEdit.Model.PieceTable pieceTable, System.Collections.ArrayList jsonParagraphs, System.Collections.ArrayList jsonChunks, System.Collections.ArrayList jsonSections, WebCaches webCaches, Dictionary<int, DevExpress.XtraRichEdit.Model.PieceTable> allPieceTables) {
+        internal static void ImportSectionsParagraphsAndChunks(DevExpress.XtraRichEdit.Model.DocumentModel documentModel, DevExpress.XtraRichEdit.Model.PieceTable pieceTable, System.Collections.ArrayList jsonParagraphs, System.Collections.ArrayList jsonChunks, System.Collections.ArrayList jsonSections, WebCaches webCaches, Dictionary<int, DevExpress.XtraRichEdit.Model.PieceTable> allPieceTables) {
             // Existing runs are dropped so the imported chunks fully replace the text content.
             pieceTable.Runs.Clear();
             foreach(System.Collections.Hashtable htParagraph in jsonParagraphs) {

@@ -3,16 +3,10 @@ using System.Collections;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Web;
-using DevExpress.Compression;
 using DevExpress.Office.Utils;
-using DevExpress.Web.ASPxRichEdit.Internal.Native;
-using DevExpress.XtraRichEdit.Fields;
 using DevExpress.XtraRichEdit.Model;
 using DevExpress.Web.ASPxRichEdit.Export;
 using DevExpress.XtraRichEdit;
-using DevExpress.XtraRichEdit.Commands.Internal;
-using DevExpress.XtraRichEdit.Import.OpenXml;
-using DevExpress.XtraRichEdit.Model.History;
 using DevExpress.XtraRichEdit.Utils;
 namespace DevExpress.Web.ASPxRichEdit.Internal {
     /// <summary>
@@ -94,9 +88,9 @@ namespace DevExpress.Web.ASPxRichEdit.Internal {
                     OverrideListLevel level = new OverrideListLevel(DocumentModel);
                     Hashtable paragraphPropertiesHashtable = JSONImportHelper.HtValue<Hashtable>(currentLevel, JSONAddAbstractNumberingListCommandPropery.ParagraphProperties);
                     Hashtable listLevelPropertiesHashtable = JSONImportHelper.HtValue<Hashtable>(currentLevel, JSONAddAbstractNumberingListCommandPropery.ListLevelProperties);
-                    // The character formatting here is read from the id key rather than from the
-                    // character-properties key used in the abstract list command.
-                    Hashtable characterPropertiesHashtable = JSONImportHelper.HtValue<Hashtable>(currentLevel, JSONAddAbstractNumberingListCommandPropery.InnerId);
+                    // The character formatting is read from the character-properties key, as in
+                    // the abstract list command.
+                    Hashtable characterPropertiesHashtable = JSONImportHelper.HtValue<Hashtable>(currentLevel, JSONAddAbstractNumberingListCommandPropery.CharacterProperties);
                     CharacterFormattingExporter.ApplyHashtableToCharacterProperties(level.CharacterProperties, characterPropertiesHashtable, WorkSession.FontInfoCache, DocumentModel);
                     ListLevelPropertiesExporter.FromHashtable(listLevelPropertiesHashtable, level.ListLevelProperties);
                     ParagraphFormattingExporter.ApplyHashtableToParagraphProperties(level.ParagraphProperties, paragraphPropertiesHashtable);
