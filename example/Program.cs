@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
-using System.Web.Script.Serialization;
 using DevExpress.Office.Utils;
 using DevExpress.Web;
 using DevExpress.Web.ASPxRichEdit;
@@ -16,28 +15,8 @@ using DevExpress.XtraRichEdit.Model;
 
 namespace RichEdit.Example {
     class Program : IPropertiesOwner {
-        static readonly JavaScriptSerializer serializer = new JavaScriptSerializer();
-
         public void Changed(PropertiesBase properties) {
             Console.WriteLine("  page told: {0} changed", properties.GetType().Name);
-        }
-        // JSON as the browser sends it becomes Hashtables and ArrayLists with text keys.
-        static object AsClientSends(object value) {
-            IDictionary table = value as IDictionary;
-            if(table != null) {
-                Hashtable result = new Hashtable();
-                foreach(DictionaryEntry entry in table)
-                    result[entry.Key.ToString()] = AsClientSends(entry.Value);
-                return result;
-            }
-            IList list = value as IList;
-            return list == null ? value : new ArrayList(list.Cast<object>().Select(AsClientSends).ToArray());
-        }
-        static Hashtable FromBrowser(string json) {
-            return (Hashtable)AsClientSends(serializer.DeserializeObject(json));
-        }
-        static string ToBrowser(object value) {
-            return serializer.Serialize(AsClientSends(value));
         }
 
         static void Main() {
@@ -96,10 +75,10 @@ namespace RichEdit.Example {
             WorkSession openedSession = new WorkSession(opened, new FontInfoCache("Arial"));
 
             Console.WriteLine("Sent to the browser, the window at 0 in chunks of 10:");
-            string sent = ToBrowser(PieceTableExporter.ToHashtable(pieceTable, openedSession.WebCaches, 0, 26, 10));
+            string sent = ClientJson.ToJson(PieceTableExporter.ToHashtable(pieceTable, openedSession.WebCaches, 0, 26, 10));
             Console.WriteLine("  " + sent);
-            Console.WriteLine("  the window at 15: " + ToBrowser(PieceTableExporter.ToHashtable(pieceTable, openedSession.WebCaches, 15, 11, 10)));
-            string sentProtection = ToBrowser(ProtectionPropertiesExporter.ToHashtable(opened.ProtectionProperties));
+            Console.WriteLine("  the window at 15: " + ClientJson.ToJson(PieceTableExporter.ToHashtable(pieceTable, openedSession.WebCaches, 15, 11, 10)));
+            string sentProtection = ClientJson.ToJson(ProtectionPropertiesExporter.ToHashtable(opened.ProtectionProperties));
             Console.WriteLine("  protection: " + sentProtection);
 
             // The browser sends the document back; the page's callback reads it into a new session,
@@ -108,9 +87,9 @@ namespace RichEdit.Example {
             CommandManager manager = new CommandManager(new WorkSession(document, new FontInfoCache("Arial", "Times New Roman")), new RichEditClient());
             Execute(manager, CommandType.AddAbstractNumberingList, "{'0':1,'1':false,'2':[{'4':{'0':'times new roman','1':12},'5':{'0':720,'1':-360},'6':{'0':1,'1':'{0}.'}},{'4':{},'5':{'0':1440},'6':{'0':1,'1':'{1})'}}]}");
             Execute(manager, CommandType.AddNumberingList, "{'3':0,'0':1,'2':[{'7':true,'8':3},{'0':2,'4':{'0':'ARIAL','2':true},'5':{'0':1080},'6':{'0':5}}]}");
-            PieceTableExporter.FromHashtable(document, document.MainPieceTable, FromBrowser(sent), openedSession.WebCaches,
-                new ArrayList { FromBrowser("{'0':0,'1':26}") }, new Dictionary<int, PieceTable>());
-            ProtectionPropertiesExporter.FromHashtable(FromBrowser(sentProtection), document.ProtectionProperties);
+            PieceTableExporter.FromHashtable(document, document.MainPieceTable, ClientJson.Parse(sent), openedSession.WebCaches,
+                new ArrayList { ClientJson.Parse("{'0':0,'1':26}") }, new Dictionary<int, PieceTable>());
+            ProtectionPropertiesExporter.FromHashtable(ClientJson.Parse(sentProtection), document.ProtectionProperties);
             Execute(manager, CommandType.ApplyCharacterStyle, "{'0':0,'1':4,'2':'Strong'}");
             Execute(manager, CommandType.ApplyCharacterStyle, "{'0':15,'1':5,'2':'Heading 1 Char'}");
             Execute(manager, CommandType.ApplyNumberingList, "{'0':10,'1':10,'2':[0,1]}");
@@ -121,12 +100,11 @@ namespace RichEdit.Example {
             Console.WriteLine("  styles: {0}; paragraph styles: {1}", string.Join(", ", document.CharacterStyles.Select(style => style.StyleName)), string.Join(", ", document.ParagraphStyles.Select(style => style.StyleName)));
 
             Console.WriteLine("Read back and changed, sent again:");
-            Console.WriteLine("  " + ToBrowser(PieceTableExporter.ToHashtable(document.MainPieceTable, manager.WorkSession.WebCaches, 0, 26, 100)));
-            Console.WriteLine("  protection: " + ToBrowser(ProtectionPropertiesExporter.ToHashtable(document.ProtectionProperties)));
-            Console.WriteLine("  range permission: " + ToBrowser(RangePermissionExporter.ToHashtable(document.MainPieceTable.RangePermissions[0])));
+            Console.WriteLine("  " + ClientJson.ToJson(PieceTableExporter.ToHashtable(document.MainPieceTable, manager.WorkSession.WebCaches, 0, 26, 100)));
+            Console.WriteLine("  protection: " + ClientJson.ToJson(ProtectionPropertiesExporter.ToHashtable(document.ProtectionProperties)));
         }
         static void Execute(CommandManager manager, CommandType type, string parameters) {
-            Console.WriteLine("Command {0} {1}: {2}", type, parameters, manager.ExecuteCommand(type, FromBrowser(parameters)) ? "done" : "refused");
+            Console.WriteLine("Command {0} {1}: {2}", type, parameters, manager.ExecuteCommand(type, ClientJson.Parse(parameters)) ? "done" : "refused");
         }
     }
 }

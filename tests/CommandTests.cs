@@ -2,6 +2,7 @@ using System.Linq;
 using DevExpress.Office.Utils;
 using DevExpress.Web.ASPxRichEdit.Internal;
 using DevExpress.XtraRichEdit.Model;
+using RichEdit.Example;
 using Xunit;
 
 namespace RichEdit.Tests {

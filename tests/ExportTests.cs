@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Web.ASPxRichEdit.Export;
 using DevExpress.XtraRichEdit.Model;
+using RichEdit.Example;
 using Xunit;
 
 namespace RichEdit.Tests {
@@ -68,7 +69,7 @@ namespace RichEdit.Tests {
         [Fact]
         public void FromHashtableReadsBackWhatTheClientSendsOfAnExport() {
             DocumentModel source = CreateDocument();
-            Hashtable client = ClientJson.RoundTrip(PieceTableExporter.ToHashtable(source.MainPieceTable, webCaches, 0, 19, 100));
+            Hashtable client = ClientJson.Parse(ClientJson.ToJson(PieceTableExporter.ToHashtable(source.MainPieceTable, webCaches, 0, 19, 100)));
             DocumentModel target = new DocumentModel();
             target.NumberingLists.Add(new NumberingList(target, new AbstractNumberingListIndex(0)));
             PieceTableExporter.FromHashtable(target, target.MainPieceTable, client, webCaches, Sections(), new Dictionary<int, PieceTable>());
@@ -80,7 +81,7 @@ namespace RichEdit.Tests {
 
         [Fact]
         public void AnUnknownMaskedParagraphPropertiesIndexStopsTheImport() {
-            Hashtable client = ClientJson.RoundTrip(PieceTableExporter.ToHashtable(CreateDocument().MainPieceTable, webCaches, 0, 19, 100));
+            Hashtable client = ClientJson.Parse(ClientJson.ToJson(PieceTableExporter.ToHashtable(CreateDocument().MainPieceTable, webCaches, 0, 19, 100)));
             ((Hashtable)((ArrayList)client["1"])[0])[JSONImportHelper.StringKey(JSONParagraphProperty.MaskedParagraphPropertiesIndex)] = 99;
             DocumentModel target = new DocumentModel();
             Exception exception = Assert.Throws<Exception>(() => PieceTableExporter.FromHashtable(target, target.MainPieceTable, client, webCaches, Sections(), new Dictionary<int, PieceTable>()));
@@ -92,7 +93,7 @@ namespace RichEdit.Tests {
             DocumentProtectionProperties source = new DocumentProtectionProperties { EnforceProtection = true, ProtectionType = DocumentProtectionType.ReadOnly, HashAlgorithmType = HashAlgorithmType.Sha512,
                 HashIterationCount = 100000, PasswordHash = new byte[] { 1, 2, 250 }, PasswordPrefix = new byte[] { 3 }, Word2003PasswordHash = new byte[] { 4, 5 }, OpenOfficePasswordHash = new byte[] { 6 } };
             DocumentProtectionProperties target = new DocumentProtectionProperties();
-            ProtectionPropertiesExporter.FromHashtable(ClientJson.RoundTrip(ProtectionPropertiesExporter.ToHashtable(source)), target);
+            ProtectionPropertiesExporter.FromHashtable(ClientJson.Parse(ClientJson.ToJson(ProtectionPropertiesExporter.ToHashtable(source))), target);
             Assert.Equal(new object[] { true, DocumentProtectionType.ReadOnly, HashAlgorithmType.Sha512, 100000 }, new object[] { target.EnforceProtection, target.ProtectionType, target.HashAlgorithmType, target.HashIterationCount });
             Assert.Equal(new byte[][] { source.PasswordHash, source.PasswordPrefix, source.Word2003PasswordHash, source.OpenOfficePasswordHash },
                 new byte[][] { target.PasswordHash, target.PasswordPrefix, target.Word2003PasswordHash, target.OpenOfficePasswordHash });
@@ -101,7 +102,7 @@ namespace RichEdit.Tests {
         [Fact]
         public void RangePermissionsComeBackWithTheirUserAndGroup() {
             DocumentModel target = new DocumentModel();
-            RangePermissionExporter.FromHashtable(ClientJson.RoundTrip(RangePermissionExporter.ToHashtable(CreateRangePermission(target.MainPieceTable))), target.MainPieceTable);
+            RangePermissionExporter.FromHashtable(ClientJson.Parse(ClientJson.ToJson(RangePermissionExporter.ToHashtable(CreateRangePermission(target.MainPieceTable)))), target.MainPieceTable);
             RangePermission permission = target.MainPieceTable.RangePermissions.Single();
             Assert.Equal(new object[] { 12, 7, "anna", "Editors" }, new object[] { permission.Start.ToInt(), permission.Length, permission.UserName, permission.Group });
         }

@@ -2,20 +2,18 @@ using System.Collections;
 using System.Linq;
 using System.Web.Script.Serialization;
 
-namespace RichEdit.Tests {
+namespace RichEdit.Example {
     /// <summary>
-    /// Tables as the browser sends them: JSON whose keys are the key enums' values as text.
+    /// JSON as it passes between the page and the browser, which sends the key enums' values as text
+    /// and whose objects and arrays arrive as Hashtables and ArrayLists.
     /// </summary>
     static class ClientJson {
         static readonly JavaScriptSerializer serializer = new JavaScriptSerializer();
         public static Hashtable Parse(string json) {
             return (Hashtable)AsClientSends(serializer.DeserializeObject(json));
         }
-        /// <summary>
-        /// What the server wrote, after its way to the client and back.
-        /// </summary>
-        public static Hashtable RoundTrip(Hashtable serverTable) {
-            return Parse(serializer.Serialize(AsClientSends(serverTable)));
+        public static string ToJson(object value) {
+            return serializer.Serialize(AsClientSends(value));
         }
         static object AsClientSends(object value) {
             IDictionary table = value as IDictionary;
