@@ -1,7 +1,6 @@
 // Stand-in for the editor's document model: the piece table with its runs, paragraphs, fields, tables,
 // bookmarks and range permissions, formatting, styles, numbering lists, sections and protection.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace DevExpress.XtraRichEdit.Model {
     public struct DocumentLogPosition {
