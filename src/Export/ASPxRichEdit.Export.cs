@@ -39,27 +39,30 @@ namespace DevExpress.Web.ASPxRichEdit.Export {
         #endregion
         #region FromHashtable
         public static void FromHashtable(DevExpress.XtraRichEdit.Model.DocumentModel documentModel, DevExpress.XtraRichEdit.Model.PieceTable pieceTable, System.Collections.Hashtable jsonPieceTable, WebCaches webCaches, System.Collections.ArrayList jsonSections, Dictionary<int, DevExpress.XtraRichEdit.Model.PieceTable> allPieceTables) {
-            // Everything inside BeginUpdate/EndUpdate is applied as one batch. If any import step
-            // throws, EndUpdate is skipped, so an exception leaves the update open.
+            // Everything inside BeginUpdate/EndUpdate is applied as one batch. The finally block
+            // closes the update even when an import step throws.
             pieceTable.DocumentModel.BeginUpdate();
-            // Paragraphs and runs are imported before fields, tables, bookmarks and range
-            // permissions. The later steps reference positions and paragraphs that must already
-            // exist in the piece table.
-            new MainStructuresImporter(allPieceTables, pieceTable, webCaches).Import(jsonSections, JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Paragraphs), JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Chunks));
-            foreach(System.Collections.Hashtable hashTable in JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Fields))
-                FieldExporter.FromHashtable(hashTable, pieceTable);
-            // Each field's Index is reassigned to its position in pieceTable.Fields after the
-            // import. For example, three fields get 0, 1 and 2, whatever indexes they had before.
-            int index = 0;
-            foreach(DevExpress.XtraRichEdit.Model.Field field in pieceTable.Fields)
-                field.Index = index++;
-            foreach(System.Collections.Hashtable hashTable in JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Tables))
-                TableExporter.FromHashtable(hashTable, pieceTable, webCaches);
-            foreach(System.Collections.Hashtable hashTable in JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Bookmarks))
-                BookmarkExporter.FromHashtable(hashTable, pieceTable);
-            foreach(System.Collections.Hashtable hashTable in JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.RangePermissions))
-                RangePermissionExporter.FromHashtable(hashTable, pieceTable);
-            pieceTable.DocumentModel.EndUpdate();
+            try {
+                // Paragraphs and runs are imported before fields, tables, bookmarks and range
+                // permissions. The later steps reference positions and paragraphs that must already
+                // exist in the piece table.
+                new MainStructuresImporter(allPieceTables, pieceTable, webCaches).Import(jsonSections, JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Paragraphs), JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Chunks));
+                foreach(System.Collections.Hashtable hashTable in JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Fields))
+                    FieldExporter.FromHashtable(hashTable, pieceTable);
+                // Each field's Index is reassigned to its position in pieceTable.Fields after the
+                // import. For example, three fields get 0, 1 and 2, whatever indexes they had before.
+                int index = 0;
+                foreach(DevExpress.XtraRichEdit.Model.Field field in pieceTable.Fields)
+                    field.Index = index++;
+                foreach(System.Collections.Hashtable hashTable in JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Tables))
+                    TableExporter.FromHashtable(hashTable, pieceTable, webCaches);
+                foreach(System.Collections.Hashtable hashTable in JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.Bookmarks))
+                    BookmarkExporter.FromHashtable(hashTable, pieceTable);
+                foreach(System.Collections.Hashtable hashTable in JSONImportHelper.HtValue<System.Collections.ArrayList>(jsonPieceTable, JSONEnumLoadPieceTable.RangePermissions))
+                    RangePermissionExporter.FromHashtable(hashTable, pieceTable);
+            } finally {
+                pieceTable.DocumentModel.EndUpdate();
+            }
         }
         /// <summary>
         /// Clears the runs, then rebuilds paragraphs, sections and chunks from the client tables.
