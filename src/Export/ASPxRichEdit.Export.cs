@@ -18,13 +18,11 @@ namespace DevExpress.Web.ASPxRichEdit.Export {
             if(startPosition == 0) {
                 result[(int)JSONEnumLoadPieceTable.Bookmarks] = ExportHelper.ToArrayList(pieceTable.Bookmarks, delegate(Bookmark bookmark) { return BookmarkExporter.ToHashtable(bookmark); });
                 result[(int)JSONEnumLoadPieceTable.Fields] = ExportHelper.ToArrayList(pieceTable.Fields, delegate(DevExpress.XtraRichEdit.Model.Field @field) { return FieldExporter.ToHashtable(@field); });
-                System.Collections.Hashtable e = result;
-                object u = (int)JSONEnumLoadPieceTable.Tables;
                 // Tables are sorted by NestedLevel, then re-sorted by Index. OrderBy is a stable
                 // sort, so the final order follows Index, and tables with equal Index keep their
                 // nesting-level order.
-                System.Collections.Generic.IEnumerable<DevExpress.XtraRichEdit.Model.Table> enumerable = System.Linq.Enumerable.OrderBy<DevExpress.XtraRichEdit.Model.Table, int>(System.Linq.Enumerable.OrderBy<DevExpress.XtraRichEdit.Model.Table, int>(pieceTable.Tables, delegate(DevExpress.XtraRichEdit.Model.Table t) { return t.NestedLevel; }), delegate(DevExpress.XtraRichEdit.Model.Table t) { return t.Index; });
-                e[u] = ExportHelper.ToArrayList(enumerable, delegate(DevExpress.XtraRichEdit.Model.Table table) { return TableExporter.ToHashtable(table, webCaches.TableRowPropertiesCache, webCaches.TableCellPropertiesCache); });
+                System.Collections.Generic.IEnumerable<DevExpress.XtraRichEdit.Model.Table> tables = pieceTable.Tables.OrderBy(delegate(DevExpress.XtraRichEdit.Model.Table t) { return t.NestedLevel; }).OrderBy(delegate(DevExpress.XtraRichEdit.Model.Table t) { return t.Index; });
+                result[(int)JSONEnumLoadPieceTable.Tables] = ExportHelper.ToArrayList(tables, delegate(DevExpress.XtraRichEdit.Model.Table table) { return TableExporter.ToHashtable(table, webCaches.TableRowPropertiesCache, webCaches.TableCellPropertiesCache); });
                 result[(int)JSONEnumLoadPieceTable.RangePermissions] = ExportHelper.ToArrayList(pieceTable.RangePermissions, delegate(RangePermission rangePermission) { return RangePermissionExporter.ToHashtable(rangePermission); });
             }
             // Chunks and paragraphs are exported for every request and cover only the window from
@@ -72,7 +70,7 @@ namespace DevExpress.Web.ASPxRichEdit.Export {
             // Existing runs are dropped so the imported chunks fully replace the text content.
             pieceTable.Runs.Clear();
             foreach(System.Collections.Hashtable htParagraph in jsonParagraphs) {
-                // paragraphStart and paragraphLength are read but not used by the shown code.
+                // paragraphStart and paragraphLength are read but not used here.
                 DocumentLogPosition paragraphStart = new DocumentLogPosition(JSONImportHelper.HtValue<int>(htParagraph, JSONParagraphProperty.LogPosition));
                 int paragraphLength = JSONImportHelper.HtValue<int>(htParagraph, JSONParagraphProperty.Length);
                 ParagraphExporter.FromHashtable(htParagraph, pieceTable, webCaches); 
@@ -161,7 +159,7 @@ namespace DevExpress.Web.ASPxRichEdit.Export {
             prop.EnforceProtection = JSONImportHelper.HtBool(source, JSONDocumentProtectionPropertiesProperty.EnforceProtection);
             prop.ProtectionType = JSONImportHelper.HtValue<DevExpress.XtraRichEdit.Model.DocumentProtectionType>(source, JSONDocumentProtectionPropertiesProperty.ProtectionType);
             prop.HashAlgorithmType = JSONImportHelper.HtValue<DevExpress.XtraRichEdit.Model.HashAlgorithmType>(source, JSONDocumentProtectionPropertiesProperty.HashAlgorithmType);
-            prop.HashIterationCount = JSONImportHelper.HtValue<System.Int32>(source, JSONDocumentProtectionPropertiesProperty.HashIterationCount);
+            prop.HashIterationCount = JSONImportHelper.HtValue<int>(source, JSONDocumentProtectionPropertiesProperty.HashIterationCount);
             prop.PasswordHash = JSONImportHelper.HtBytes(source, JSONDocumentProtectionPropertiesProperty.PasswordHash);
             prop.PasswordPrefix = JSONImportHelper.HtBytes(source, JSONDocumentProtectionPropertiesProperty.PasswordPrefix);
             prop.Word2003PasswordHash = JSONImportHelper.HtBytes(source, JSONDocumentProtectionPropertiesProperty.Word2003PasswordHash);
